@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 
 namespace Update
@@ -6,7 +7,7 @@ namespace Update
     {
         public static WebClient FileDownloader = new WebClient();
 
-        public static readonly string RepoUrl = "https://repo.example/app/raw/main/"; //The URL to the Repository
+        public static readonly string RepoUrl = Environment.GetEnvironmentVariable("UPDATE_REPO_URL") ?? "https://repo.example/app/raw/main/"; //The URL to the Repository, UPDATE_REPO_URL replaces it when set
         public static readonly string AppFolderBase = CrossPlatformFileSystem.GetPath("EvdaRo LLC") + "/"; //The AppFolder
         public static readonly string AppFolderMain = AppFolderBase + "BelrerelHUB/"; //The BelrerelHUB AppFolder
 
