@@ -24,7 +24,7 @@ namespace Update
                 Thread.Sleep(1); //Wait to let the other process finish
             }
 
-            string[] FileList = GlobalVariables.FileDownloader.DownloadString(GlobalVariables.RepoUrl + "Files.list").Trim().Split('\n'); //Downloads the file list from the repository and splits it into an array of file names
+            string[] FileList = GlobalVariables.FileDownloader.DownloadString(GlobalVariables.RepoUrl + "Files.list").Trim().Split('\r', '\n'); //Downloads the file list from the repository and splits it into an array of file names at each line end, LF or CRLF
 
             for (long i = 0; i < FileList.Length; i++) //Runs a for loop that executes for every file in the FileList variable
             {

@@ -20,7 +20,7 @@ namespace Update.Tests
         {
             Directory.CreateDirectory(RepoFolder);
             File.Copy(Path.Combine(BaseFolder, "BelrerelHUB.exe"), Path.Combine(RepoFolder, "BelrerelHUB.exe"));
-            File.WriteAllText(Path.Combine(RepoFolder, "Files.list"), "BelrerelHUB.exe\nUpdateTestData.txt\n\n../UpdateTestOutside.txt\n");
+            File.WriteAllText(Path.Combine(RepoFolder, "Files.list"), "BelrerelHUB.exe\nUpdateTestData.txt\r\n\n../UpdateTestOutside.txt\n");
             File.WriteAllText(Path.Combine(RepoFolder, "UpdateTestData.txt"), DataContent);
             File.WriteAllText(Path.Combine(RepoFolder, "UpdateTestOutside.txt"), DataContent);
 
